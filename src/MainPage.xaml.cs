@@ -21,9 +21,9 @@ namespace PRIVETIX.Samplecupboard.Mobile
 
         async void webviewNavigating(object sender, WebNavigatingEventArgs e)
         {
-            // Any address containing the portal address counts as inside the portal, including
+            // Any address starting with the portal address counts as inside the portal, including
             // paths and query strings under it.
-            if (e.Url.Contains(OriginalURL))
+            if (e.Url.StartsWith(OriginalURL))
             {
                 backButton.IsVisible = false;
                 Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
@@ -40,7 +40,7 @@ namespace PRIVETIX.Samplecupboard.Mobile
         async void webviewNavigated(object sender, WebNavigatedEventArgs e)
         {
             // Failures on portal pages are ignored; only outside pages push the error page.
-            if (!e.Url.Contains(OriginalURL) && e.Result == WebNavigationResult.Failure)
+            if (!e.Url.StartsWith(OriginalURL) && e.Result == WebNavigationResult.Failure)
             {
                 await Navigation.PushAsync(new NavigationFailurePage());
             }

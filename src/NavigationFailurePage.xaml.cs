@@ -13,11 +13,11 @@ namespace PRIVETIX.Samplecupboard.Mobile
             Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
         }
 
-        async void OnClick_OkButton(object sender, EventArgs args)
+        void OnClick_OkButton(object sender, EventArgs args)
         {
-            // Pushes a fresh MainPage on top, which starts again at the portal address with new
-            // web history.
-            await Navigation.PushAsync(new MainPage());
+            // Replaces the whole stack with a fresh MainPage, which starts again at the portal
+            // address with new web history.
+            Application.Current.MainPage = new NavigationPage(new MainPage());
         }
     }
 }

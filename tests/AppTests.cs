@@ -118,13 +118,13 @@ namespace Mobile.Tests
         }
 
         [Fact]
-        public void TryAgainPushesAFreshMainPage()
+        public void TryAgainStartsAFreshMainPageInPlaceOfTheStack()
         {
             var navigation = Start();
             navigation.PushAsync(new NavigationFailurePage());
             Tap(navigation.CurrentPage, "Try Again");
-            Assert.IsType<MainPage>(navigation.CurrentPage);
-            Assert.Equal(3, navigation.Navigation.NavigationStack.Count);
+            var fresh = (NavigationPage)Application.Current.MainPage;
+            Assert.NotSame(navigation.RootPage, Assert.IsType<MainPage>(Assert.Single(fresh.Navigation.NavigationStack)));
         }
     }
 }
