@@ -13,7 +13,7 @@ namespace PRIVETIX.Samplecupboard.Mobile
             Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
         }
 
-        void OnClick_OkButton(object sender, EventArgs args)
+        void OnTryAgainButtonClicked(object sender, EventArgs args)
         {
             // Replaces the whole stack with a fresh MainPage, which starts again at the portal
             // address with new web history.
