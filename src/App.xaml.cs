@@ -24,15 +24,13 @@ namespace PRIVETIX.Samplecupboard.Mobile
 
         void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {
-            var access = e.NetworkAccess;
-
             // Compare by the root page type, so pages pushed on top of MainPage do not count as a
             // change and do not rebuild the stack.
             Page currentPage = (MainPage as NavigationPage)?.RootPage ?? MainPage;
 
             Type currentType = currentPage.GetType();
 
-            if (access == NetworkAccess.Internet)
+            if (e.NetworkAccess == NetworkAccess.Internet)
             {
                 // Only swap when the type differs; repeated events of the same kind keep the
                 // current page and its browsing history.
